@@ -1328,6 +1328,7 @@ public class Game_Controller : MonoBehaviour
 	if (currentMoves <= 0 && allSleeping == stringToCheck)
 	{
 	winLoseTextObj.text = "\nYou Ran Out \n Of Moves!";
+	loseAddMoreMoves.active = true;
 	GoogleAnalytics.LogScreen("LostOutOfMoves" + Application.loadedLevelName);
 	}
 

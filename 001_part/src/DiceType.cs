@@ -1,0 +1,8 @@
+public enum DiceType
+{
+	Red,
+	Green,
+	White,
+	RedTimed,
+	None
+}

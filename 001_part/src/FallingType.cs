@@ -1,0 +1,6 @@
+public enum FallingType
+{
+	Left,
+	Right,
+	None
+}
