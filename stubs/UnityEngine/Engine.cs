@@ -22,7 +22,7 @@ namespace UnityEngine
 		internal static float frameLength;
 		static readonly List<Routine> routines = new List<Routine>();
 		static readonly List<Pending> invokes = new List<Pending>();
-		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
+		static readonly Dictionary<(Type, string, bool), MethodInfo> methods = new Dictionary<(Type, string, bool), MethodInfo>();
 		static int frameCount;
 
 		/// <summary>Every line that Debug.Log wrote.</summary>
@@ -187,7 +187,7 @@ namespace UnityEngine
 		/// as a coroutine. False when the script has no such method.</summary>
 		internal static bool Call(MonoBehaviour b, string name, object value, bool hasValue)
 		{
-			(Type, string) key = (b.GetType(), name);
+			(Type, string, bool) key = (b.GetType(), name, hasValue);
 			MethodInfo method;
 			if (!methods.TryGetValue(key, out method))
 			{
