@@ -13,6 +13,7 @@ public abstract class EngineTest
 		Engine.Reset();
 		Engine.SceneBuilder = Scenes.Build;
 		IAP.paidForTests = false;
+		Facebook.FB.cancelledForTests = false;
 	}
 
 	protected static bool Logged(string text)

@@ -117,11 +117,12 @@ public class LevelTests : EngineTest
 	}
 
 	[Theory]
-	[InlineData("false", true)]
-	[InlineData("true", false)]
-	public void TheEighthPlayShowsAnInterstitialUnlessAdsWereRemoved(string removedAds, bool shown)
+	[InlineData(7, "false", true)]
+	[InlineData(7, "true", false)]
+	[InlineData(8, "false", true)]
+	public void TheEighthPlayShowsAnInterstitialUnlessAdsWereRemoved(int playsBefore, string removedAds, bool shown)
 	{
-		PlayerPrefs.SetInt("PlaysSinceInterstitial", 7);
+		PlayerPrefs.SetInt("PlaysSinceInterstitial", playsBefore);
 		PlayerPrefs.SetString("RemovedAds", removedAds);
 		Started();
 		Tap(White);
@@ -283,6 +284,10 @@ public class LevelTests : EngineTest
 		PlayerPrefs.SetString("facebookUserId", "42");
 		PlayerPrefs.SetInt("PlayerLives", 0);
 		Game_Controller game = Level();
+		Facebook.FB.cancelledForTests = true;
+		Scenes.Click("ShareForALife");
+		Assert.Equal(0, game.playerLives);
+		Facebook.FB.cancelledForTests = false;
 		Scenes.Click("ShareForALife");
 		Assert.Equal(3, game.playerLives);
 		Assert.False(game.livesWindow.active);

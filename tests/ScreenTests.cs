@@ -116,6 +116,11 @@ public class ScreenTests : EngineTest
 		Assert.False(Enabled("VOICEOVERS"));
 
 		Click(menu.creditsButton);
+		Assert.Null(GameObject.Find("Ralvedor"));
+		Click(menu.creditsButton);
+		Assert.NotNull(GameObject.Find("Ralvedor"));
+
+		Click(menu.creditsButton);
 		Press(KeyCode.Escape);
 		Assert.False(menu.creditsWindowOpen);
 		Click(menu.settingsButton);

@@ -30,7 +30,9 @@ public class FadeInOut : MonoBehaviour
 	
 	void OnGUI()
 	{
-		// Alpha rises when fading out and falls when fading in, clamped to the range 0 to 1.
+		// Alpha rises when fading out and falls when fading in, clamped to the range 0 to 1; it steps
+		// once a frame, on the repaint event, though OnGUI runs for every GUI event.
+		if (Event.current.type == EventType.Repaint)
 		alpha += fadeDir * fadeSpeed * Time.deltaTime;
 		
 		alpha = Mathf.Clamp01(alpha);

@@ -1222,7 +1222,7 @@ public class Game_Controller : MonoBehaviour
 	{
 		bool stringToCheck = true;
 		moGreenDropped = true;
-			if (levelLost == stringToCheck && allSleeping == stringToCheck)
+			if (levelLost == false && allSleeping == stringToCheck)
 			{
 			Debug.Log("Green Dice Fell Off");
 			StartCoroutine(LevelLost());
@@ -1245,9 +1245,10 @@ public class Game_Controller : MonoBehaviour
 
 	if (!levelHasBeenLost)
 	{
+		levelHasBeenLost = true;
 		playerLives-=1;
 		PlayerPrefs.SetInt("PlayerLives", playerLives);
-		if (PlayerPrefs.GetInt("PlaysSinceInterstitial", 0) == 8 )
+		if (PlayerPrefs.GetInt("PlaysSinceInterstitial", 0) >= 8 )
 		{
 			if (PlayerPrefs.GetString("RemovedAds", "false") == "false")
 			AdMob.requestInterstital("YOUR_ADMOB_INTERSTITIAL_UNIT_ID", "YOUR_ADMOB_INTERSTITIAL_UNIT_ID_2");
@@ -1279,7 +1280,6 @@ public class Game_Controller : MonoBehaviour
 			sfxManager.SendMessage("PlaySound", "losesound3");
 		}
 	}
-	levelHasBeenLost = true;
 	if (levelLost == stringToCheck)
 	yield break;
 	levelWon = false;
@@ -1395,7 +1395,7 @@ public class Game_Controller : MonoBehaviour
 		if (randomSound == 4)
 		sfxManager.SendMessage("PlaySound", "winsound4");
 	
-		if (PlayerPrefs.GetInt("PlaysSinceInterstitial", 0) == 8 )
+		if (PlayerPrefs.GetInt("PlaysSinceInterstitial", 0) >= 8 )
 		{
 			if (PlayerPrefs.GetString("RemovedAds", "false") == "false")
 			AdMob.requestInterstital("YOUR_ADMOB_INTERSTITIAL_UNIT_ID", "YOUR_ADMOB_INTERSTITIAL_UNIT_ID_2");
@@ -1616,7 +1616,7 @@ public class Game_Controller : MonoBehaviour
 			else
 			stringToUse = newFloat.ToString();
 	
-			Application.LoadLevelAsync("Level" + stringToUse);
+			Application.LoadLevelAsync(myFloat == 150 ? "LevelSelectionScreen" : "Level" + stringToUse);
 			Destroy(this.gameObject);
 		}
 	}	

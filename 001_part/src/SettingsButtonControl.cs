@@ -270,10 +270,9 @@ public class SettingsButtonControl : MonoBehaviour {
 			creditsListTweener.Play(false);
 			isCreditsButtonPressed = true;
 			creditsWindowOpen = false;
-			// Closing credits with its own button marks settings as open again, since credits
-			// opened over the settings panel.
-			settingsWindowOpen = true;
-			
+			// Opening credits slid the settings panel out, so settings stay closed.
+			settingsWindowOpen = false;
+			Ralvedor.active = true;
 			
 		}
 		

@@ -8,10 +8,14 @@ public class ShareForLifeFB : MonoBehaviour {
 
 	private void FbCallback(FBResult result) {
 		
-		// Any error leaves lives unchanged; only a successful post grants the refill.
+		// Any error or a dialog closed without posting leaves lives unchanged; only a successful
+		// post grants the refill.
 		if (result.Error != null) {
 			
 			Debug.Log("FB Error Response:\n" + result.Error);
+		}
+		else if (result.Text.Contains("\"cancelled\"")) {
+			Debug.Log("FB Cancelled Response:\n" + result.Text);
 		}
 		else {
 			Debug.Log("FB Success Response:\n" + result.Text);

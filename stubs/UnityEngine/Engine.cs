@@ -1,7 +1,7 @@
 // Stand-in for the Unity 4 engine: the part that Unity itself plays. It keeps the scene, runs the
-// frames (Awake, OnEnable, Start, Update, Invoke, coroutines, OnGUI), delivers messages, loads levels
-// through the host's scene builder and takes the host's input. Time is simulated: it moves only when
-// the host runs a frame. The public members are the host's side.
+// frames (Awake, OnEnable, Start, Update, Invoke, coroutines, OnGUI for a layout and a repaint event),
+// delivers messages, loads levels through the host's scene builder and takes the host's input. Time is
+// simulated: it moves only when the host runs a frame. The public members are the host's side.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -108,8 +108,12 @@ namespace UnityEngine
 			foreach (Routine r in routines.ToList())
 				if (!r.done && !r.owner.gameObject.destroyed && Ready(r))
 					Step(r);
-			foreach (MonoBehaviour b in Behaviours())
-				Call(b, "OnGUI", null, false);
+			foreach (EventType type in new[] { EventType.Layout, EventType.Repaint })
+			{
+				Event.current.type = type;
+				foreach (MonoBehaviour b in Behaviours())
+					Call(b, "OnGUI", null, false);
+			}
 			routines.RemoveAll(r => r.done || r.owner.gameObject.destroyed);
 			Input.Clear();
 			if (pendingLevel != null)

@@ -109,6 +109,15 @@ namespace UnityEngine
 		public static void DrawTexture(Rect position, Texture image) { }
 	}
 
+	public enum EventType { Layout, Repaint }
+
+	/// <summary>The GUI event that OnGUI is handling: each frame has a layout event, then a repaint.</summary>
+	public class Event
+	{
+		public static readonly Event current = new Event();
+		public EventType type;
+	}
+
 	public static class Screen
 	{
 		public static int width = 1280, height = 720;
