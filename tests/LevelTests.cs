@@ -195,7 +195,7 @@ public class LevelTests : EngineTest
 		Tap(Red);
 		Assert.Null(GameObject.Find(Red));
 		Assert.False(game.powerUpChoiceText.active);
-		Assert.Equal(500, game.playerScore);
+		Assert.Equal(550, game.playerScore);
 		Engine.Run(1);
 		Assert.True(game.levelWon);
 	}

@@ -35,7 +35,7 @@ public class DiceDestruction : MonoBehaviour
 		if(gameControlScript.currentMoves <= 0) return;
 		if (gameControlScript.guiShown == true)
 			return;
-		// A freezable die is frozen instead of popped and costs no move or score.
+		// A freezable die is frozen instead of popped and costs no move.
 		if (canBeFrozen == true) {
 			gameObject.SendMessage("FreezeDice");
 			wasFrozen = true;

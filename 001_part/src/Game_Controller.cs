@@ -152,7 +152,6 @@ public class Game_Controller : MonoBehaviour
 	{
 		if (!PlayerPrefs.HasKey("PlayerHighScore_" + Application.loadedLevelName))
 		PlayerPrefs.SetInt("PlayerHighScore_" + Application.loadedLevelName, 100);
-			else
 		playerHighScore = PlayerPrefs.GetInt("PlayerHighScore_" + Application.loadedLevelName);
 	}
 
