@@ -44,11 +44,10 @@ public class DiceDestruction : MonoBehaviour
 			sceneCamera.SendMessage("Shake");
 			Instantiate(ParticleFX, transform.position + new Vector3 (0,0,-1), transform.rotation);
 			gameControlScript.SendMessage("RemoveWhiteDice");
-			// Each pop costs one move and adds 50 points.
+			// Each pop costs one move; the removal above adds its 50 points.
 			gameControlScript.currentMoves--; 
 			
 			
-			gameControlScript.playerScore = gameControlScript.playerScore + 50;
 			// The die is deactivated last, after the effect has been spawned at its position.
 			gameObject.SetActiveRecursively(false);
 			// Records when the last move happened, for use by Game_Controller.

@@ -26,8 +26,6 @@ public class FrozenDiceScript : MonoBehaviour {
 		gameControlScript.powerUpChoiceText.active = false;
 		// The white-dice removal starts from here as a coroutine on this die.
 		StartCoroutine(gameControlScript.RemoveWhiteDice());
-		// The "+ 50" that the removal shows is added to the score, as for a popped die.
-		gameControlScript.playerScore = gameControlScript.playerScore + 50;
 		
 		//create the frozen particle FX where the dice is
 		alreadyFrozen = true;

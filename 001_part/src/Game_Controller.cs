@@ -1202,6 +1202,7 @@ public class Game_Controller : MonoBehaviour
 	public IEnumerator RemoveWhiteDice ()
 	{
 		whiteDice.length = whiteDice.length-1;
+		playerScore+=50;
 		bonusPointsTextLabel.active = true;
 		bonusPointsTextLabel.text = "+ 50";
 		positionTweens.ResetToBeginning();
