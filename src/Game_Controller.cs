@@ -111,23 +111,22 @@ public class Game_Controller : MonoBehaviour
 
 	public void Awake ()
 	{
-		bool stringToCheck = true;
 		Time.timeScale = 1;
 		levelStartTime = Time.time;
 
-		if (PlayerPrefs.HasKey("makeItRainPowerUpAmount") ==  stringToCheck)
+		if (PlayerPrefs.HasKey("makeItRainPowerUpAmount") == true)
 		makeItRainPowerUp = PlayerPrefs.GetInt ("makeItRainPowerUpAmount");
 
-		if (PlayerPrefs.HasKey("addMovesPowerUpAmount") ==  stringToCheck)
+		if (PlayerPrefs.HasKey("addMovesPowerUpAmount") == true)
 		addMovesPowerUp = PlayerPrefs.GetInt ("addMovesPowerUpAmount");
 
-		if (PlayerPrefs.HasKey("freezePowerUpAmount") ==  stringToCheck)
+		if (PlayerPrefs.HasKey("freezePowerUpAmount") == true)
 		freezePowerUp = PlayerPrefs.GetInt ("freezePowerUpAmount");
 
-		if (PlayerPrefs.HasKey("shieldPowerUpAmount") ==  stringToCheck)
+		if (PlayerPrefs.HasKey("shieldPowerUpAmount") == true)
 		shieldPowerUp = PlayerPrefs.GetInt ("shieldPowerUpAmount");
 
-		if (PlayerPrefs.HasKey("removeRedPowerUpAmount") ==  stringToCheck)
+		if (PlayerPrefs.HasKey("removeRedPowerUpAmount") == true)
 		removeRedPowerUp = PlayerPrefs.GetInt ("removeRedPowerUpAmount");
 	
 			else if (!(PlayerPrefs.HasKey("makeItRainPowerUpAmount")))
@@ -178,8 +177,7 @@ public class Game_Controller : MonoBehaviour
 
 	public void OnApplicationPause(bool pauseStatus)
 	{
-		bool isPaused2 = true;
-		if(pauseStatus == isPaused2 &&  !isPaused && !guiShown)
+		if(pauseStatus == true &&  !isPaused && !guiShown)
 		PauseGame();
 	}
 
@@ -368,12 +366,11 @@ public class Game_Controller : MonoBehaviour
 
 	public void PauseGame()
 	{
-		bool stringToCheck = true;
-		if (isPaused == stringToCheck)
+		if (isPaused == true)
 		UnPause();
 			else
 		{
-		if (guiShown == stringToCheck)
+		if (guiShown == true)
 		return;
 		isPaused = true;
 		guiShown = true;
@@ -416,12 +413,11 @@ public class Game_Controller : MonoBehaviour
 
 	public void OpenPowerups()
 	{
-		bool stringToCheck = true;
 
 		if (Time.timeScale == 0)
 		UnPause();
 
-		if (guiShown == stringToCheck)
+		if (guiShown == true)
 		return;
 		GoogleAnalytics.LogScreen( "OpenedPowerups" );
 
@@ -482,7 +478,6 @@ public class Game_Controller : MonoBehaviour
 
 	public void Update ()
 	{
-		bool stringToCheck = true;
 	if (hasInitialized == false)
 	return;
 
@@ -543,14 +538,14 @@ public class Game_Controller : MonoBehaviour
 			else
 		removeRedTextLabel.text = removeRedPowerUp.ToString();
 
-		if (isRotatingLeft == stringToCheck)
+		if (isRotatingLeft == true)
 		{
 			Vector3 leftAngles = gamePieceContainer.transform.localEulerAngles;
 			leftAngles.y = gamePieceContainer.transform.localEulerAngles.y	- 100 * Time.deltaTime;
 			gamePieceContainer.transform.localEulerAngles = leftAngles;
 		}
 
-		if (isRotatingRight == stringToCheck)
+		if (isRotatingRight == true)
 		{
 			Vector3 rightAngles = gamePieceContainer.transform.localEulerAngles;
 			rightAngles.y = gamePieceContainer.transform.localEulerAngles.y	+ 100 * Time.deltaTime;
@@ -637,8 +632,7 @@ public class Game_Controller : MonoBehaviour
 
 	public void RemoveAds ()
 	{
-		bool stringToCheck = true;
-		if (isPurchasingIAP == stringToCheck)
+		if (isPurchasingIAP == true)
 		return;
 
 		isPurchasingIAP = true;
@@ -651,7 +645,7 @@ public class Game_Controller : MonoBehaviour
 		sku = "removeads";
 		IAP.purchaseConsumableProduct( sku, success => {
 			Debug.Log( "purchase success: " + success );
-			if( success == stringToCheck )
+			if( success == true )
 			{
 				panel.enabled = false;
 				scriptRef.enabled = false;
@@ -673,8 +667,7 @@ public class Game_Controller : MonoBehaviour
 
 	public void SkipLevel ()
 	{
-		bool stringToCheck = true;
-		if (isPurchasingIAP == stringToCheck)
+		if (isPurchasingIAP == true)
 		return;
 
 		isPurchasingIAP = true;
@@ -687,7 +680,7 @@ public class Game_Controller : MonoBehaviour
 		sku = "skiplevel";
 		IAP.purchaseConsumableProduct( sku, success => {
 			Debug.Log( "purchase success: " + success );
-			if( success == stringToCheck )
+			if( success == true )
 			{
 				panel.enabled = false;
 				scriptRef.enabled = false;
@@ -732,8 +725,7 @@ public class Game_Controller : MonoBehaviour
 
 	public void BuyLives()
 	{
-		bool stringToCheck = true;
-		if (isPurchasingIAP == stringToCheck)
+		if (isPurchasingIAP == true)
 		return;
 
 		isPurchasingIAP = true;
@@ -746,7 +738,7 @@ public class Game_Controller : MonoBehaviour
 		sku = "morelives";
 		IAP.purchaseConsumableProduct( sku, success => {
 			Debug.Log( "purchase success: " + success );
-			if( success == stringToCheck )
+			if( success == true )
 			{
 				panel.enabled = false;
 				scriptRef.enabled = false;
@@ -768,8 +760,7 @@ public class Game_Controller : MonoBehaviour
 
 	public void BuyPowerup (string powerupname)
 	{
-		bool stringToCheck = true;
-		if (isPurchasingIAP == stringToCheck)
+		if (isPurchasingIAP == true)
 		return;
 
 		isPurchasingIAP = true;
@@ -780,7 +771,7 @@ public class Game_Controller : MonoBehaviour
 
 		IAP.purchaseConsumableProduct( powerupname, success => {
 			Debug.Log( "purchase success: " + success );
-			if( success == stringToCheck )
+			if( success == true )
 			{
 				panel.enabled = false;
 				scriptRef.enabled = false;
@@ -873,8 +864,7 @@ public class Game_Controller : MonoBehaviour
 		}
 			else
 		{
-		bool stringToCheck = true;	
-			if (levelLost == stringToCheck)
+			if (levelLost == true)
 			{
 			levelLost = false;
 				
@@ -1054,8 +1044,7 @@ public class Game_Controller : MonoBehaviour
 
 	public void CheckCurrentMoves()
 	{
-		bool stringToCheck = true;
-		if (currentMoves == 0 && allSleeping == stringToCheck)
+		if (currentMoves == 0 && allSleeping == true)
 		{
 		StartCoroutine(LevelLost());
 		timing = false;
@@ -1069,10 +1058,9 @@ public class Game_Controller : MonoBehaviour
 
 	public void UpdateLives ()
 	{
-		bool stringToCheck = true;
 		playerLives = PlayerPrefs.GetInt("PlayerLives", 10);
 
-		if (livesWindow.active == stringToCheck && playerLives > 0)
+		if (livesWindow.active == true && playerLives > 0)
 		{
 		  livesWindow.active = false;
 		  introWindowGroup.active = true;
@@ -1099,9 +1087,8 @@ public class Game_Controller : MonoBehaviour
 
 	public void CheckPlayerMoves()
 	{
-	bool stringToCheck = true;
 	if (levelWon == true) return;
-		if (currentMoves <= 0 && allSleeping == stringToCheck && remainingRedDie > 0)
+		if (currentMoves <= 0 && allSleeping == true && remainingRedDie > 0)
 		{
 		noMovesLeft = true;
 		StartCoroutine(LevelLost());
@@ -1141,11 +1128,10 @@ public class Game_Controller : MonoBehaviour
 
 	public void UpdateRedDieAmount()
 	{
-		bool stringToCheck = true;
 		if (remainingRedDie <= 0)
 		timing = false;
 	
-			if (remainingRedDie == 0 && levelLost == false && allSleeping == stringToCheck)
+			if (remainingRedDie == 0 && levelLost == false && allSleeping == true)
 		{
 		StartCoroutine(LevelWon());
 		timing = false;
@@ -1158,7 +1144,6 @@ public class Game_Controller : MonoBehaviour
 
 	public void UpdateWhiteDieAmount()
 	{
-		bool stringToCheck = true;
 		if (remainingWhiteDie == 0 && levelLost == false && allSleeping && remainingRedDie >=0)
 		{
 		killTimer-=Time.deltaTime;
@@ -1168,7 +1153,7 @@ public class Game_Controller : MonoBehaviour
 			timing = false;
 			}
 		}
-		if (remainingWhiteDie == 0 && allSleeping == stringToCheck && remainingRedDie == 0)
+		if (remainingWhiteDie == 0 && allSleeping == true && remainingRedDie == 0)
 		{
 		StartCoroutine(LevelWon());
 		timing = false;
@@ -1220,9 +1205,8 @@ public class Game_Controller : MonoBehaviour
 
 	public void RemoveGreenDice ()
 	{
-		bool stringToCheck = true;
 		moGreenDropped = true;
-			if (levelLost == false && allSleeping == stringToCheck)
+			if (levelLost == false && allSleeping == true)
 			{
 			Debug.Log("Green Dice Fell Off");
 			StartCoroutine(LevelLost());
@@ -1232,15 +1216,14 @@ public class Game_Controller : MonoBehaviour
 
 	public IEnumerator LevelLost ()
 	{
-	bool stringToCheck = true;
 
-	if (livesWindow.active == stringToCheck)
+	if (livesWindow.active == true)
 	yield break;
 
 	if (Time.time - lastMoveTime < 2 && timeAttackMode == false)
 	yield break;
 
-	if (levelHasBeenWon == stringToCheck)
+	if (levelHasBeenWon == true)
 	yield break;
 
 	if (!levelHasBeenLost)
@@ -1280,7 +1263,7 @@ public class Game_Controller : MonoBehaviour
 			sfxManager.SendMessage("PlaySound", "losesound3");
 		}
 	}
-	if (levelLost == stringToCheck)
+	if (levelLost == true)
 	yield break;
 	levelWon = false;
 	levelLost = true;
@@ -1309,7 +1292,7 @@ public class Game_Controller : MonoBehaviour
 	winLoseTextObj.active = true;
 	PlayerPrefs.SetInt("PlayerLives", playerLives);
 
-	if (remainingWhiteDie == 0 && remainingRedDie >= 1 && allSleeping == stringToCheck)
+	if (remainingWhiteDie == 0 && remainingRedDie >= 1 && allSleeping == true)
 	{
 	winLoseTextObj.text = "\nYou Ran Out \n Of Options!";
 	GoogleAnalytics.LogScreen("LostOutOfOptions" + Application.loadedLevelName);
@@ -1319,13 +1302,13 @@ public class Game_Controller : MonoBehaviour
 			winLoseTextObj.text = "\nThe Red Die \n Exploded!";
 			GoogleAnalytics.LogScreen("LostTimeAttack" + Application.loadedLevelName);
 			}
-	if (timing == false && timeAttackMode == true && noMovesLeft == stringToCheck)
+	if (timing == false && timeAttackMode == true && noMovesLeft == true)
 	{
 	winLoseTextObj.text = "\nYou Ran Out \n Of Moves!";
 	GoogleAnalytics.LogScreen("LostOutOfMoves" + Application.loadedLevelName);
 	}
 
-	if (currentMoves <= 0 && allSleeping == stringToCheck)
+	if (currentMoves <= 0 && allSleeping == true)
 	{
 	winLoseTextObj.text = "\nYou Ran Out \n Of Moves!";
 	loseAddMoreMoves.active = true;
@@ -1341,8 +1324,7 @@ public class Game_Controller : MonoBehaviour
 
 	public IEnumerator AddBonusPoints()
 	{
-		bool stringToCheck = true;
-		if (addBonusPoints == stringToCheck)
+		if (addBonusPoints == true)
 		{
 		yield return new WaitForSeconds(1);
 		int bonusScore = currentMoves*1000 + (whiteDice.length*1000);
@@ -1366,11 +1348,10 @@ public class Game_Controller : MonoBehaviour
 
 	public IEnumerator LevelWon()
 	{
-		bool stringToCheck = true;
-		if (livesWindow.active == stringToCheck)
+		if (livesWindow.active == true)
 		yield break;
 
-		if (levelHasBeenLost == stringToCheck) yield break;
+		if (levelHasBeenLost == true) yield break;
 	
 		if (!levelHasBeenWon)
 		{
@@ -1403,7 +1384,7 @@ public class Game_Controller : MonoBehaviour
 		}
 		}
 	
-		if (levelHasBeenWon == stringToCheck)
+		if (levelHasBeenWon == true)
 		{
 		yield break;
 		}
@@ -1495,14 +1476,14 @@ public class Game_Controller : MonoBehaviour
 		scoreTextObject.text =("Score: " + playerScore.ToString());
 		sfxManager.SendMessage("PlaySound", "explodesound");
 		winSpecialFX.SetActiveRecursively(true);
-		if (isNewHighScoreAndLife == stringToCheck)
+		if (isNewHighScoreAndLife == true)
 		{
 		yield return new WaitForSeconds(0.4f);
 		UILabel newHighScore = GameObject.Find("NewHighScore").GetComponent("UILabel") as UILabel;
 		newHighScore.text = "HIGHSCORE!  +1 Free Life!";
 		}
 
-		if (isNewHighScore == stringToCheck)
+		if (isNewHighScore == true)
 		{
 		// new high score - already have 10 lives. NEW HIGHSCORE! text
 		yield return new WaitForSeconds(0.4f);
@@ -1515,14 +1496,14 @@ public class Game_Controller : MonoBehaviour
 		PlayerPrefs.SetInt("PlayerLives", playerLives);
 		yield return new WaitForSeconds (1);
 	
-		if (remainingRedDie == 0 && remainingWhiteDie == 0 && allSleeping == stringToCheck)
+		if (remainingRedDie == 0 && remainingWhiteDie == 0 && allSleeping == true)
 		{
 			winLoseTextObj.text = "You Beat \n The Level!";
 			levelWon = true;
 			levelLost = false;
 		}
 	
-		if (remainingRedDie == 0 && remainingWhiteDie >=0 && allSleeping == stringToCheck)
+		if (remainingRedDie == 0 && remainingWhiteDie >=0 && allSleeping == true)
 		{
 			winLoseTextObj.text = "You Beat \n The Level!";
 			levelWon = true;
