@@ -234,11 +234,11 @@ public class Game_Controller : MonoBehaviour
 		scoreTextObject = GameObject.Find("Score").GetComponent("UILabel") as UILabel;	
 		highScoreTextObject =  GameObject.Find("HighScore").GetComponent("UILabel") as UILabel;
 	
-		string mySubString = Application.loadedLevelName.Substring(5);
-		int myFloat = int.Parse(mySubString);
-		if (myFloat < 10)
+		string currentLevel = Application.loadedLevelName.Substring(5);
+		int currentLevelNumber = int.Parse(currentLevel);
+		if (currentLevelNumber < 10)
 		Destroy(GameObject.Find("RateGame"));
-		if (myFloat < PlayerPrefs.GetInt("MaxLevelReached", 1))
+		if (currentLevelNumber < PlayerPrefs.GetInt("MaxLevelReached", 1))
 		Destroy(GameObject.Find("SkipLevel"));
 	
 		hasInitialized = true;
@@ -468,11 +468,11 @@ public class Game_Controller : MonoBehaviour
 
 	public void CheckGameState()
 	{
-		GameObject[] greenDice1 = GameObject.FindGameObjectsWithTag("GreenDice");
-		int greenDiceAmount2 = greenDice1.Length;
-		Debug.Log("Remaining Red: " + remainingRedDie + " // Remaining Green: " + greenDiceAmount2);
+		GameObject[] greenDiceInScene = GameObject.FindGameObjectsWithTag("GreenDice");
+		int greenDiceAmount = greenDiceInScene.Length;
+		Debug.Log("Remaining Red: " + remainingRedDie + " // Remaining Green: " + greenDiceAmount);
 	
-		if (remainingRedDie == 0 && greenDiceAmount2 > 0)
+		if (remainingRedDie == 0 && greenDiceAmount > 0)
 		StartCoroutine(LevelWon());
 	}
 
@@ -930,11 +930,11 @@ public class Game_Controller : MonoBehaviour
 		removeRedPowerUp-=1;
 		PlayerPrefs.SetInt("removeRedPowerUpAmount", removeRedPowerUp);
 		GameObject[] redDice = GameObject.FindGameObjectsWithTag("RedDice");
-		RemoveRedDie diceDestructScript;
+		RemoveRedDie removeRedScript;
 		foreach (GameObject redDie in redDice )
 			{
-			diceDestructScript = redDie.GetComponent<RemoveRedDie>();
-			diceDestructScript.canBeRemoved = true;
+			removeRedScript = redDie.GetComponent<RemoveRedDie>();
+			removeRedScript.canBeRemoved = true;
 			}
 		powerUpChoiceText.active = true;
 		powerUpChoiceText.text = "Tap a Red Die\nTo Remove";		
@@ -1465,8 +1465,8 @@ public class Game_Controller : MonoBehaviour
 		sfxManager.SendMessage("PlaySound", "points2");
 		yield return new WaitForSeconds(0.3f);
 		float timeElapsed = Time.time-levelStartTime;
-		float timeElapsedInt = Mathf.Round(timeElapsed * 100) / 100;
-		BonusScoresLabel.text = currentMoves.ToString() + "\n" + remainingWhiteDie.ToString() + "\n" + timeElapsedInt.ToString();
+		float timeElapsedRounded = Mathf.Round(timeElapsed * 100) / 100;
+		BonusScoresLabel.text = currentMoves.ToString() + "\n" + remainingWhiteDie.ToString() + "\n" + timeElapsedRounded.ToString();
 		BonusScoresTypeLabel.text = "Moves Left\nWhite Left\nTime Elapsed";
 		NGUICam.SendMessage("ShakeSmall");
 		sfxManager.SendMessage("PlaySound", "points3");
@@ -1487,8 +1487,8 @@ public class Game_Controller : MonoBehaviour
 		{
 		// new high score - already have 10 lives. NEW HIGHSCORE! text
 		yield return new WaitForSeconds(0.4f);
-		UILabel newHighScore2 = GameObject.Find("NewHighScore").GetComponent("UILabel") as UILabel;
-		newHighScore2.text = "NEW HIGHSCORE!";
+		UILabel newHighScore = GameObject.Find("NewHighScore").GetComponent("UILabel") as UILabel;
+		newHighScore.text = "NEW HIGHSCORE!";
 		}
 		mainMenuReturnButton.active = true;
 		replayLevelButton.active = true;
@@ -1543,24 +1543,24 @@ public class Game_Controller : MonoBehaviour
 
 	public void LoadLevelDelay()
 	{
-	string mySubString = Application.loadedLevelName.Substring(5);
-	 Debug.Log(mySubString);
-	 int myFloat = int.Parse(mySubString) ;
-	  if (myFloat == 150)
+	string currentLevel = Application.loadedLevelName.Substring(5);
+	 Debug.Log(currentLevel);
+	 int currentLevelNumber = int.Parse(currentLevel) ;
+	  if (currentLevelNumber == 150)
 	 	Application.LoadLevelAsync("LevelSelectionScreen");
 	  		else
 	  {
-		int newFloat = myFloat + 1;
-		string stringToUse = string.Empty;
-		if (newFloat<10)
+		int nextLevelNumber = currentLevelNumber + 1;
+		string nextLevel = string.Empty;
+		if (nextLevelNumber<10)
 		{
-			stringToUse = newFloat.ToString();
-			stringToUse = "0" + stringToUse;
+			nextLevel = nextLevelNumber.ToString();
+			nextLevel = "0" + nextLevel;
 		}
 		else
-		stringToUse = newFloat.ToString();
+		nextLevel = nextLevelNumber.ToString();
 
-		Application.LoadLevelAsync("Level" + stringToUse);
+		Application.LoadLevelAsync("Level" + nextLevel);
 		Destroy(this.gameObject);
 	  }
 	}
@@ -1583,21 +1583,21 @@ public class Game_Controller : MonoBehaviour
 		else
 	
 		{
-		string mySubString = Application.loadedLevelName.Substring(5);
-		 Debug.Log(mySubString);
-		 int myFloat = int.Parse(mySubString) ;
+		string currentLevel = Application.loadedLevelName.Substring(5);
+		 Debug.Log(currentLevel);
+		 int currentLevelNumber = int.Parse(currentLevel) ;
 	 
-			int newFloat = myFloat + 1;
-			string stringToUse = string.Empty;
-			if (newFloat<10)
+			int nextLevelNumber = currentLevelNumber + 1;
+			string nextLevel = string.Empty;
+			if (nextLevelNumber<10)
 			{
-			stringToUse = newFloat.ToString();
-			stringToUse = "0" + stringToUse;
+			nextLevel = nextLevelNumber.ToString();
+			nextLevel = "0" + nextLevel;
 			}
 			else
-			stringToUse = newFloat.ToString();
+			nextLevel = nextLevelNumber.ToString();
 	
-			Application.LoadLevelAsync(myFloat == 150 ? "LevelSelectionScreen" : "Level" + stringToUse);
+			Application.LoadLevelAsync(currentLevelNumber == 150 ? "LevelSelectionScreen" : "Level" + nextLevel);
 			Destroy(this.gameObject);
 		}
 	}	
