@@ -641,8 +641,7 @@ public class Game_Controller : MonoBehaviour
 		panel.enabled = true;
 		scriptRef.enabled = true;
 
-		string sku = "";
-		sku = "removeads";
+		string sku = "removeads";
 		IAP.purchaseConsumableProduct( sku, success => {
 			Debug.Log( "purchase success: " + success );
 			if( success == true )
@@ -676,8 +675,7 @@ public class Game_Controller : MonoBehaviour
 		panel.enabled = true;
 		scriptRef.enabled = true;
 
-		string sku = "";
-		sku = "skiplevel";
+		string sku = "skiplevel";
 		IAP.purchaseConsumableProduct( sku, success => {
 			Debug.Log( "purchase success: " + success );
 			if( success == true )
@@ -734,8 +732,7 @@ public class Game_Controller : MonoBehaviour
 		panel.enabled = true;
 		scriptRef.enabled = true;
 
-		string sku = "";
-		sku = "morelives";
+		string sku = "morelives";
 		IAP.purchaseConsumableProduct( sku, success => {
 			Debug.Log( "purchase success: " + success );
 			if( success == true )
@@ -985,8 +982,7 @@ public class Game_Controller : MonoBehaviour
 
 	public void PurchaseShieldWindow()
 	{
-		string sku = "";
-		sku = "3shields";
+		string sku = "3shields";
 		IAP.purchaseConsumableProduct( sku, success => 
 		{
 			Debug.Log( "purchase success: " + success );
@@ -1004,8 +1000,7 @@ public class Game_Controller : MonoBehaviour
 
 	public void PurchaseFreezeWindow()
 	{
-			string sku = "";
-		sku = "3freeze";
+		string sku = "3freeze";
 		IAP.purchaseConsumableProduct( sku, success => 
 		{
 			Debug.Log( "purchase success: " + success );

@@ -39,9 +39,9 @@ public class IntroController : MonoBehaviour
                 IAP.init("YOUR_GOOGLE_PLAY_LICENSE_KEY");
                 // The iOS identifiers go first and the Android SKUs second; the two lists use
                 // different spellings and casing.
-                IAP.requestProductData(iosProductIds, androidSkus, (System.Action<List<IAPProduct>> )((List<IAPProduct> productList) => {
+                IAP.requestProductData(iosProductIds, androidSkus, (List<IAPProduct> productList) => {
                         Debug.Log("Product list received");
-                }));
+                });
 
                 AdMob.init("YOUR_ADMOB_PUBLISHER_ID", "YOUR_ADMOB_PUBLISHER_ID");
                 AdMob.setTestDevices( new string[]{"YOUR_TEST_DEVICE_ID",

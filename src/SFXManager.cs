@@ -48,10 +48,10 @@ public class SFXManager : MonoBehaviour {
 
 		// The copy on GAME_CONTROLLER lives and dies with its scene; any other instance is kept
 		// across scene loads.
-		if (gameObject.transform.gameObject.name == "GAME_CONTROLLER") {
+		if (gameObject.name == "GAME_CONTROLLER") {
 			
 		} else {
-			DontDestroyOnLoad (gameObject.transform.gameObject);
+			DontDestroyOnLoad (gameObject);
 		}
 	}
 	
