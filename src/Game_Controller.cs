@@ -632,7 +632,8 @@ public class Game_Controller : MonoBehaviour
 
 	public void RemoveAds ()
 	{
-		if (isPurchasingIAP == true)
+		bool stringToCheck = true;
+		if (isPurchasingIAP == stringToCheck)
 		return;
 
 		isPurchasingIAP = true;
@@ -641,10 +642,11 @@ public class Game_Controller : MonoBehaviour
 		panel.enabled = true;
 		scriptRef.enabled = true;
 
-		string sku = "removeads";
+		string sku = "";
+		sku = "removeads";
 		IAP.purchaseConsumableProduct( sku, success => {
 			Debug.Log( "purchase success: " + success );
-			if( success == true )
+			if( success == stringToCheck )
 			{
 				panel.enabled = false;
 				scriptRef.enabled = false;
@@ -666,7 +668,8 @@ public class Game_Controller : MonoBehaviour
 
 	public void SkipLevel ()
 	{
-		if (isPurchasingIAP == true)
+		bool stringToCheck = true;
+		if (isPurchasingIAP == stringToCheck)
 		return;
 
 		isPurchasingIAP = true;
@@ -675,10 +678,11 @@ public class Game_Controller : MonoBehaviour
 		panel.enabled = true;
 		scriptRef.enabled = true;
 
-		string sku = "skiplevel";
+		string sku = "";
+		sku = "skiplevel";
 		IAP.purchaseConsumableProduct( sku, success => {
 			Debug.Log( "purchase success: " + success );
-			if( success == true )
+			if( success == stringToCheck )
 			{
 				panel.enabled = false;
 				scriptRef.enabled = false;
@@ -723,7 +727,8 @@ public class Game_Controller : MonoBehaviour
 
 	public void BuyLives()
 	{
-		if (isPurchasingIAP == true)
+		bool stringToCheck = true;
+		if (isPurchasingIAP == stringToCheck)
 		return;
 
 		isPurchasingIAP = true;
@@ -732,10 +737,11 @@ public class Game_Controller : MonoBehaviour
 		panel.enabled = true;
 		scriptRef.enabled = true;
 
-		string sku = "morelives";
+		string sku = "";
+		sku = "morelives";
 		IAP.purchaseConsumableProduct( sku, success => {
 			Debug.Log( "purchase success: " + success );
-			if( success == true )
+			if( success == stringToCheck )
 			{
 				panel.enabled = false;
 				scriptRef.enabled = false;
@@ -757,7 +763,8 @@ public class Game_Controller : MonoBehaviour
 
 	public void BuyPowerup (string powerupname)
 	{
-		if (isPurchasingIAP == true)
+		bool stringToCheck = true;
+		if (isPurchasingIAP == stringToCheck)
 		return;
 
 		isPurchasingIAP = true;
@@ -768,7 +775,7 @@ public class Game_Controller : MonoBehaviour
 
 		IAP.purchaseConsumableProduct( powerupname, success => {
 			Debug.Log( "purchase success: " + success );
-			if( success == true )
+			if( success == stringToCheck )
 			{
 				panel.enabled = false;
 				scriptRef.enabled = false;
@@ -982,7 +989,8 @@ public class Game_Controller : MonoBehaviour
 
 	public void PurchaseShieldWindow()
 	{
-		string sku = "3shields";
+		string sku = "";
+		sku = "3shields";
 		IAP.purchaseConsumableProduct( sku, success => 
 		{
 			Debug.Log( "purchase success: " + success );
@@ -1000,7 +1008,8 @@ public class Game_Controller : MonoBehaviour
 
 	public void PurchaseFreezeWindow()
 	{
-		string sku = "3freeze";
+			string sku = "";
+		sku = "3freeze";
 		IAP.purchaseConsumableProduct( sku, success => 
 		{
 			Debug.Log( "purchase success: " + success );
