@@ -1585,24 +1585,6 @@ public class Game_Controller : MonoBehaviour
 		}
 	
 		else
-	
-		{
-		string currentLevel = Application.loadedLevelName.Substring(5);
-		 Debug.Log(currentLevel);
-		 int currentLevelNumber = int.Parse(currentLevel) ;
-	 
-			int nextLevelNumber = currentLevelNumber + 1;
-			string nextLevel = string.Empty;
-			if (nextLevelNumber<10)
-			{
-			nextLevel = nextLevelNumber.ToString();
-			nextLevel = "0" + nextLevel;
-			}
-			else
-			nextLevel = nextLevelNumber.ToString();
-	
-			Application.LoadLevelAsync(currentLevelNumber == 150 ? "LevelSelectionScreen" : "Level" + nextLevel);
-			Destroy(this.gameObject);
-		}
+		LoadLevelDelay();
 	}	
 }
